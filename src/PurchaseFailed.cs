@@ -1,5 +1,4 @@
 using UnityEngine;
-using Soomla.Profile;
 
 public class PurchaseFailed : MonoBehaviour 
 {
