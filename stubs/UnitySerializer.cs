@@ -2,6 +2,7 @@
 // JSON, written and read by the LitJson package.
 using System;
 using System.IO;
+using System.Reflection;
 using LitJson;
 
 namespace Serialization
@@ -10,11 +11,20 @@ namespace Serialization
 	{
 		public static string JSONSerialize(object item)
 		{
-			JsonData data = JsonMapper.ToObject(JsonMapper.ToJson(item));
-			JsonData wrapper = new JsonData();
-			wrapper["type"] = item.GetType().AssemblyQualifiedName;
-			wrapper["value"] = data;
-			return wrapper.ToJson();
+			JsonWriter writer = new JsonWriter();
+			writer.WriteObjectStart();
+			writer.WritePropertyName("type");
+			writer.Write(item.GetType().AssemblyQualifiedName);
+			writer.WritePropertyName("value");
+			writer.WriteObjectStart();
+			foreach (PropertyInfo p in item.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public))
+			{
+				writer.WritePropertyName(p.Name);
+				JsonMapper.ToJson(p.GetValue(item), writer);
+			}
+			writer.WriteObjectEnd();
+			writer.WriteObjectEnd();
+			return writer.ToString();
 		}
 
 		public static object JSONDeserialize(Stream input)
