@@ -61,8 +61,6 @@ public class WebManager : CustomUnitySingletonPersistent<WebManager> {
 	public string amazon = string.Empty;
 	
 	void Start () {
-		// Start always resets the cobrand to simple, replacing any value set in the Inspector.
-		cobrand = Cobrands.simple;
 	}
 	
 	/// <summary>
@@ -72,9 +70,14 @@ public class WebManager : CustomUnitySingletonPersistent<WebManager> {
 		// utm_content becomes "simple" or "cobrand", then "|" and the zone. For example, a cobrand
 		// with zone "menu" gives "cobrand|menu".
 		string utmContent = cobrand == Cobrands.simple ? "simple" : "cobrand";
-        UtilParking.OpenURL(moreGamesUrl + "?utm_campaign=" + gameName + 
+        string url = moreGamesUrl + "?utm_campaign=" + gameName + 
             "&utm_source=' + window.location.hostname.replace('www','') + '" +
-            "&utm_medium=game_referral&utm_content=" + utmContent + "|" + gameZone);
+            "&utm_medium=game_referral&utm_content=" + utmContent + "|" + gameZone;
+        // The page evaluates the utm_source expression, so it must not pass through OpenURL's escaping.
+        if (Application.isWebPlayer)
+            Application.ExternalEval("window.location='" + url + "';");
+        else
+            UtilParking.OpenURL(url);
 	}
 	
 	/// <summary>
