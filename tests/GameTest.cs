@@ -33,8 +33,9 @@ public abstract class GameTest : IDisposable {
 	}
 
 	/// <summary>Boots, then goes to the scene through the transition, as its button would.</summary>
-	protected static void bootInto(string scene) {
+	protected static void bootInto(string scene, Action before = null) {
 		boot();
+		if (before != null) before();
 		TransitionManager.Instance.navigateToScene(scene);
 		run(3.5f);
 	}
