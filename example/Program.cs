@@ -32,7 +32,6 @@ public static class Program {
 		say("volumes music " + AudioController.categoryVolumes["Music"] + ", sound " + AudioController.categoryVolumes["Sound"] + "; playing " + AudioController.lastPlayed);
 		string queue = Path.Combine(Application.persistentDataPath, "GUA-offline-queue.dat");
 		say("analytics hits queued offline: " + (File.Exists(queue) ? File.ReadAllLines(queue).Length : 0));
-		Scenes.get<Preloader>("Preloader").endAnimation();
 		run(4);
 		say("scene " + Application.loadedLevelName);
 		Scenes.get("Play").SendMessage("OnClick");

@@ -128,7 +128,18 @@ public static class Scenes {
 		ads.AndroidInterstitialUnityId = "ca-app-pub-0000000000000000/0000000001";
 		ads.IOSInterstitialUnityId = "ca-app-pub-0000000000000000/0000000002";
 		GameObject ui = uiRoot("PreloaderUI");
-		obj<Preloader>("Preloader", ui);
+		Preloader preloader = obj<Preloader>("Preloader", ui);
+		UIAtlas atlas = prefab("LogoAtlas").AddComponent<UIAtlas>();
+		for (int i = 9; i >= 0; i--) atlas.spriteList.Add(new UISpriteData { name = "logo_" + i.ToString("00") });
+		atlas.spriteList.Add(new UISpriteData { name = "loading" });
+		GameObject logo = obj("Logo", ui);
+		logo.AddComponent<UISprite>().atlas = atlas;
+		CustomSpriteAnimation animation = logo.AddComponent<CustomSpriteAnimation>();
+		animation.delay = 0.1f;
+		animation.loop = false;
+		animation.namePrefix = "logo_";
+		animation.mGameObject = preloader.gameObject;
+		animation.onComplete = "endAnimation";
 		obj<WebPreloader>("WebPreloader", ui).thumbsObject = obj("Thumbs", ui);
 	}
 
