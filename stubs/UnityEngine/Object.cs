@@ -30,12 +30,7 @@ namespace UnityEngine
 
 		public override int GetHashCode() { return base.GetHashCode(); }
 
-		public static Object Instantiate(Object original)
-		{
-			GameObject source = original is Component ? ((Component)original).gameObject : (GameObject)original;
-			GameObject copy = Host.copy(source);
-			return original is Component ? (Object)copy.GetComponent(original.GetType()) : copy;
-		}
+		public static Object Instantiate(Object original) { return Host.copy((GameObject)original); }
 
 		public static void Destroy(Object obj) { Host.destroyQueue.Add(obj); }
 
@@ -137,8 +132,6 @@ namespace UnityEngine
 		public Transform transform { get { return gameObject.transform; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
-		public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
 		internal bool awoken, started;
 	}
 
