@@ -45,6 +45,8 @@ public class GoogleUniversalAnalytics
 		if (value != null) hit.Add(key + "=" + Uri.EscapeDataString(value));
 	}
 
+	void add(string key, double value) { add(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
+
 	public void addScreenResolution(int width, int height) { add("sr", width + "x" + height); }
 
 	public void addUserLanguage(string language) { add("ul", language); }
@@ -79,9 +81,9 @@ public class GoogleUniversalAnalytics
 		beginHit(HitType.Transaction);
 		add("ti", id);
 		add("ta", affiliation);
-		add("tr", revenue.ToString(System.Globalization.CultureInfo.InvariantCulture));
-		add("ts", shipping.ToString(System.Globalization.CultureInfo.InvariantCulture));
-		add("tt", tax.ToString(System.Globalization.CultureInfo.InvariantCulture));
+		add("tr", revenue);
+		add("ts", shipping);
+		add("tt", tax);
 		add("cu", currency);
 		sendHit();
 	}
@@ -91,7 +93,7 @@ public class GoogleUniversalAnalytics
 		beginHit(HitType.Item);
 		add("ti", id);
 		add("in", name);
-		add("ip", price.ToString(System.Globalization.CultureInfo.InvariantCulture));
+		add("ip", price);
 		add("iq", quantity.ToString());
 		add("ic", code);
 		add("iv", category);

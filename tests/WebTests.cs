@@ -12,6 +12,13 @@ public class WebTests : GameTest {
 		run(0.2f);
 	}
 
+	static void openTutorial() {
+		TransitionManager.Instance.navigateToScene("Map_1_1");
+		run(3.5f);
+		LevelUIManager.Instance.skipIntro();
+		run(0.1f);
+	}
+
 	[Fact]
 	public void openUrlGoesThroughThePageInTheWebPlayer() {
 		UtilParking.OpenURL("http://example.com/a'b");
@@ -52,10 +59,7 @@ public class WebTests : GameTest {
 		Assert.Equal("logo_Y8", Scenes.get<UIButton>("Cobrand").normalSprite);
 		Scenes.get("Cobrand").SendMessage("OnClick");
 		Assert.Equal("http://www.y8.com/", Application.lastURL);
-		TransitionManager.Instance.navigateToScene("Map_1_1");
-		run(3.5f);
-		LevelUIManager.Instance.skipIntro();
-		run(0.1f);
+		openTutorial();
 		Assert.False(Scenes.get("TutorialMoreGames").activeSelf);
 		Assert.True(Scenes.get("TutorialMoreGames2").activeSelf);
 	}
@@ -68,10 +72,7 @@ public class WebTests : GameTest {
 		run(3.5f);
 		Assert.False(Scenes.get<UISprite>("Cobrand").enabled);
 		web.cobrand = WebManager.Cobrands.simple;
-		TransitionManager.Instance.navigateToScene("Map_1_1");
-		run(3.5f);
-		LevelUIManager.Instance.skipIntro();
-		run(0.1f);
+		openTutorial();
 		Assert.True(Scenes.get("TutorialMoreGames").activeSelf);
 		Assert.False(Scenes.get("TutorialMoreGames2").activeSelf);
 	}

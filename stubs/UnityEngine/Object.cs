@@ -44,9 +44,10 @@ namespace UnityEngine
 		public static Object FindObjectOfType(Type type)
 		{
 			foreach (GameObject go in Host.objects.ToArray())
-				if (go.activeInHierarchy)
-					foreach (Component c in go.components)
-						if (type.IsInstanceOfType(c)) return c;
+			{
+				Component c = go.activeInHierarchy ? go.GetComponent(type) : null;
+				if (c != null) return c;
+			}
 			return null;
 		}
 	}
