@@ -154,5 +154,6 @@ public class DataManager : CustomSingleton<DataManager> {
             persistentObject.analyticsUserType = "Paid";
             AnalyticsManager.sendEventHit("UserType", "UserPaid", null, -1);
         }
+        saveProgress();
     }
 }

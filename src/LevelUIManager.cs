@@ -89,10 +89,8 @@ public class LevelUIManager : CustomUnitySingleton<LevelUIManager> {
 	public void winGame(){
 		completePanel.SetActive(true);
 		TweenManger.Instance. playForward("CompletePanelShow");
-		// Progress is saved and the next level chosen before any button is pressed, so Next and
-		// Restart use the advanced indices.
+		// Progress is saved before any button is pressed; only Next moves on to the next level.
 		DataManager.Instance.levelComplete(1);
-		DataManager.Instance.setNextLevel();
 	}
 
 	public void pauseClick(){
@@ -132,6 +130,7 @@ public class LevelUIManager : CustomUnitySingleton<LevelUIManager> {
 
 
 	public void nextClick(){
+		DataManager.Instance.setNextLevel();
 		TransitionManager.Instance.navigateToScene("Map_"+(DataManager.Instance.currentPack+1)+"_"+(DataManager.Instance.currentLevel+1));
 	}
 

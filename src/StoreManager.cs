@@ -33,6 +33,7 @@ public class StoreManager : CustomUnitySingletonPersistent<StoreManager> {
         // This overwrites allowAds either way. Ads are allowed unless removeAds has a purchase
         // count above zero.
         CustomSingleton<DataManager>.Instance.persistentObject.allowAds = Unibiller.GetPurchaseCount(Unibiller.GetPurchasableItemById("com.calnenia.Skill3DParkingMallMadness.removeAds")) <= 0;
+        CustomSingleton<DataManager>.Instance.saveProgress();
     }
     
     /// <summary>
@@ -98,7 +99,7 @@ public class StoreManager : CustomUnitySingletonPersistent<StoreManager> {
         AnalyticsManager.sendEventHit("PurchaseHitRemoveAds", "PurchaseHitRemoveAds", null, 1);
         storeUtil.initiatePurchaseAction("com.calnenia.Skill3DParkingMallMadness.removeAds",
         () => {
-            // The flag is cleared before onPurchase runs, so onPurchase already sees ads disabled.
+            // The flag is cleared before onPurchase runs, so onPurchase saves ads disabled.
             CustomSingleton<DataManager>.Instance.persistentObject.allowAds = false;
             CustomSingleton<DataManager>.Instance.onPurchase();
 

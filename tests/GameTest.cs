@@ -40,6 +40,13 @@ public abstract class GameTest : IDisposable {
 		run(3.5f);
 	}
 
+	/// <summary>Quits, then starts the game again on the same data folder.</summary>
+	protected void restart() {
+		Host.Clear();
+		Application.persistentDataPath = dataPath;
+		boot();
+	}
+
 	protected string[] queuedHits() {
 		string file = Path.Combine(dataPath, "GUA-offline-queue.dat");
 		return File.Exists(file) ? File.ReadAllLines(file) : new string[0];

@@ -136,7 +136,10 @@ public class LevelTests : GameTest {
 		Assert.True(shown("CompletePanel"));
 		Assert.Equal(1, progress.activeLevels[0][0]);
 		Assert.Contains("\"activeLevels\":[[1,0,", PlayerPrefs.GetString("persistantDataTag"));
-		Assert.Equal(1, DataManager.Instance.currentLevel);
+		Assert.Equal(0, DataManager.Instance.currentLevel);
+		LevelUIManager.Instance.restartClick();
+		run(3.5f);
+		Assert.Equal("Map_1_1", Application.loadedLevelName);
 		LevelUIManager.Instance.nextClick();
 		run(3.5f);
 		Assert.Equal("Map_1_2", Application.loadedLevelName);

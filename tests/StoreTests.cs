@@ -66,6 +66,8 @@ public class StoreTests : GameTest {
 		Assert.False(progress.allowAds);
 		Assert.Equal(1, hits("ec=UserType&ea=UserPaid"));
 		Assert.Equal(2, hits("t=transaction"));
+		restart();
+		Assert.False(progress.allowAds);
 	}
 
 	[Fact]
@@ -99,6 +101,8 @@ public class StoreTests : GameTest {
 		Assert.True(progress.allowAds);
 		StoreManager.Instance.onTransactionsRestored(true);
 		Assert.Equal(new[] { true, false, true }, progress.boughtCars);
+		Assert.False(progress.allowAds);
+		restart();
 		Assert.False(progress.allowAds);
 	}
 }
