@@ -51,11 +51,11 @@ public static class Program {
 		Scenes.get<Garage>("Garage").clickNext();
 		run(4);
 		say("scene " + Application.loadedLevelName + ", intro panel shown: " + Scenes.get("IntroPanel").activeSelf);
-		LevelUIManager.Instance.skipIntro();
-		say("tutorial shown: " + Scenes.get("TutorialPanel").activeSelf);
+		run(3);
+		say("intro played, tutorial shown: " + Scenes.get("TutorialPanel").activeSelf);
 		Scenes.get<TutorialPanel>("TutorialPanel").clickExit();
 		say("start flag shown: " + Scenes.get("StartFlag").activeSelf);
-		LevelUIManager.Instance.startFlagComplete();
+		run(1.5f);
 		say("state " + ParkingManager.Instance.currentState + ", HUD shown: " + Scenes.get("Hud").activeSelf);
 		foreach (GameObject spot in ParkingManager.Instance.parkingSpotArray) {
 			run(1);

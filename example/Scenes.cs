@@ -80,16 +80,26 @@ public static class Scenes {
 		return root;
 	}
 
-	/// <summary>A tween that waits to be played; done, if given, is wired to its onFinished.</summary>
-	static UITweener tween(GameObject go, int group, EventDelegate.Callback done = null) {
+	/// <summary>
+	/// A tween that waits to be played, between these heights about the object's place (by default
+	/// in from below); done, if given, is wired to its onFinished.
+	/// </summary>
+	static UITweener tween(GameObject go, int group, EventDelegate.Callback done = null, float from = -800, float to = 0) {
 		TweenPosition tp = go.AddComponent<TweenPosition>();
-		tp.from = go.transform.localPosition - new Vector3(0, 800, 0);
-		tp.to = go.transform.localPosition;
+		tp.from = go.transform.localPosition + new Vector3(0, from, 0);
+		tp.to = go.transform.localPosition + new Vector3(0, to, 0);
 		tp.duration = 0.3f;
 		tp.tweenGroup = group;
 		tp.enabled = false;
 		if (done != null) tp.onFinished.Add(new EventDelegate(done));
 		return tp;
+	}
+
+	/// <summary>An animation that plays when its object is shown and calls done at its end.</summary>
+	static void animation(GameObject go, float duration, EventDelegate.Callback done) {
+		UITweener tp = tween(go, 0, done);
+		tp.duration = duration;
+		tp.enabled = true;
 	}
 
 	static UICustomKnob knob(string name, GameObject parent, GameObject target, string message, float x) {
@@ -179,7 +189,7 @@ public static class Scenes {
 		select.levels = obj<UITable>("Levels", ui, 100);
 		for (int i = 0; i < PersistentObjectData.maxLevels; i++)
 			button("Level" + (i + 1), select.levels.gameObject, null, 100 * (i % 5), -100 * (i / 5));
-		select.tween1 = tween(select.levels.gameObject, 0, select.tween1Complete);
+		select.tween1 = tween(select.levels.gameObject, 0, select.tween1Complete, 0, -800);
 		select.slider = obj("Slider", ui, -400);
 		button("Next", ui);
 		navigate("Back", ui, "Titlescreen");
@@ -248,6 +258,7 @@ public static class Scenes {
 		ParkingManager parking = obj<ParkingManager>("ParkingManager", world);
 		parking.playerCar = car;
 		parking.cinematicIntro = obj("CinematicIntro", world);
+		animation(parking.cinematicIntro, 5, parking.cinematicComplete);
 		parking.cameraRig = obj<AutoCam>("CameraRig", world);
 		GameObject camPivot = obj("CameraPivot", parking.cameraRig.gameObject);
 		CameraAnimation camAnimation = camPivot.AddComponent<CameraAnimation>();
@@ -271,6 +282,7 @@ public static class Scenes {
 		tutorial.moreGamesObject.AddComponent<MoreGamesButton>().zone = MoreGamesButton.mZones.tutorial;
 		tutorial.moreGamesObject2 = obj("TutorialMoreGames2", levelUI.tutorialPanel);
 		levelUI.startFlag = obj("StartFlag", ui);
+		animation(levelUI.startFlag, 1, levelUI.startFlagComplete);
 
 		levelUI.hudPanel = obj("Hud", ui);
 		levelUI.timeLabel = new[] { obj<UILabel>("Minutes", levelUI.hudPanel), obj<UILabel>("Seconds", levelUI.hudPanel), obj<UILabel>("Hundredths", levelUI.hudPanel) };
@@ -318,11 +330,11 @@ public static class Scenes {
 			tweenEntry("EndPanelShow", 0, tween(levelUI.endPanel, 0)),
 			tweenEntry("CompletePanelShow", 0, tween(levelUI.completePanel, 0)),
 			tweenEntry("MainShow", 1, tween(pausePanel.mainPanel, 1)),
-			tweenEntry("MainHide", 2, tween(pausePanel.mainPanel, 2, pausePanel.completeResumeTween)),
+			tweenEntry("MainHide", 2, tween(pausePanel.mainPanel, 2, pausePanel.completeResumeTween, 0, -800)),
 			tweenEntry("SettingsShow", 1, tween(pausePanel.soundPanel, 1, pausePanel.completeSettingsShow), tween(pausePanel.camPanel, 1)),
-			tweenEntry("SettingsHide", 2, tween(pausePanel.soundPanel, 2, pausePanel.completeSettingsHide), tween(pausePanel.camPanel, 2)),
-			tweenEntry("CamLowView", 1, tween(camPivot, 1, camAnimation.endCamAnimation)),
-			tweenEntry("CamTopView", 2, tween(camPivot, 2, camAnimation.endCamAnimation)),
+			tweenEntry("SettingsHide", 2, tween(pausePanel.soundPanel, 2, pausePanel.completeSettingsHide, 0, -800), tween(pausePanel.camPanel, 2, null, 0, -800)),
+			tweenEntry("CamLowView", 1, tween(camPivot, 1, camAnimation.endCamAnimation, 0, -2)),
+			tweenEntry("CamTopView", 2, tween(camPivot, 2, camAnimation.endCamAnimation, -2, 0)),
 		};
 	}
 

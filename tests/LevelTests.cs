@@ -14,7 +14,12 @@ public class LevelTests : GameTest {
 	static void play() {
 		LevelUIManager.Instance.skipIntro();
 		Scenes.get<TutorialPanel>("TutorialPanel").clickExit();
-		LevelUIManager.Instance.startFlagComplete();
+		waitForGame();
+	}
+
+	/// <summary>Runs frames until the start flag has handed over to the Game state, two seconds at most.</summary>
+	static void waitForGame() {
+		for (int i = 0; i < 20 && ParkingManager.Instance.currentState != ParkingManager.ParkingState.Game; i++) run(0.1f);
 	}
 
 	static void park(GameObject spot, float yawOff = 0, float speed = 0, float x = 0) {
@@ -35,14 +40,15 @@ public class LevelTests : GameTest {
 		Assert.False(shown("CameraRig"));
 		Assert.True(shown("IntroPanel"));
 		Assert.False(shown("Hud") || shown("PausePanel") || shown("StartFlag") || shown("TutorialPanel"));
-		LevelUIManager.Instance.skipIntro();
+		run(3);
 		Assert.True(shown("CameraRig") && shown("TutorialPanel"));
 		Assert.False(shown("CinematicIntro") || shown("IntroPanel"));
 		Scenes.get<TutorialPanel>("TutorialPanel").clickExit();
 		Assert.True(shown("StartFlag"));
 		Assert.False(shown("TutorialPanel"));
-		LevelUIManager.Instance.startFlagComplete();
+		waitForGame();
 		Assert.True(shown("Hud"));
+		Assert.False(shown("StartFlag"));
 		Assert.Equal(ParkingManager.ParkingState.Game, ParkingManager.Instance.currentState);
 
 		LevelUIManager.Instance.restartClick();

@@ -52,6 +52,7 @@ public class MenuTests : GameTest {
 		Assert.Equal(AnimationOrTween.Direction.Reverse, levelSelect.tween1.direction);
 		run(0.4f);
 		Assert.False(levelSelect.tween1.enabled);
+		Assert.Equal(0f, levelSelect.levels.transform.localPosition.y);
 		levelSelect.clickPack(Scenes.get("Pack1"));
 		Assert.True(levelSelect.tween1.enabled);
 	}
