@@ -6,12 +6,6 @@ public class StartTests : GameTest {
 
 	int hits(string fragment) { return queuedHits().Count(h => h.Contains(fragment)); }
 
-	void restart() {
-		Host.Clear();
-		Application.persistentDataPath = dataPath;
-		boot();
-	}
-
 	[Fact]
 	public void bootStartsTheManagersFromSavedProgress() {
 		boot();
