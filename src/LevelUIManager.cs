@@ -89,7 +89,7 @@ public class LevelUIManager : CustomUnitySingleton<LevelUIManager> {
 	public void winGame(){
 		completePanel.SetActive(true);
 		TweenManger.Instance. playForward("CompletePanelShow");
-		// Progress is saved before any button is pressed; only Next moves on to the next level.
+		// Progress is saved before any button is pressed; Next and Garage move on to the next level.
 		DataManager.Instance.levelComplete(1);
 	}
 
@@ -130,12 +130,16 @@ public class LevelUIManager : CustomUnitySingleton<LevelUIManager> {
 
 
 	public void nextClick(){
-		DataManager.Instance.setNextLevel();
+		// A press while a transition runs is ignored, so the level moves on only once.
+		if (!TransitionManager.Instance.isLocked)
+			DataManager.Instance.setNextLevel();
 		TransitionManager.Instance.navigateToScene("Map_"+(DataManager.Instance.currentPack+1)+"_"+(DataManager.Instance.currentLevel+1));
 	}
 
 
 	public void garageClick(){
+		if (!TransitionManager.Instance.isLocked)
+			DataManager.Instance.setNextLevel();
 		TransitionManager.Instance.navigateToScene("Garage");
 	}
 

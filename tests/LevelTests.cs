@@ -146,12 +146,28 @@ public class LevelTests : GameTest {
 		LevelUIManager.Instance.restartClick();
 		run(3.5f);
 		Assert.Equal("Map_1_1", Application.loadedLevelName);
+		win();
 		LevelUIManager.Instance.nextClick();
+		LevelUIManager.Instance.garageClick();
 		run(3.5f);
 		Assert.Equal("Map_1_2", Application.loadedLevelName);
+		Assert.Equal(1, DataManager.Instance.currentLevel);
+		play();
+		win();
 		LevelUIManager.Instance.garageClick();
 		run(3.5f);
 		Assert.Equal("Garage", Application.loadedLevelName);
+		Scenes.get<Garage>("Garage").clickNext();
+		run(3.5f);
+		Assert.Equal("Map_1_3", Application.loadedLevelName);
+	}
+
+	static void win() {
+		waitForGame();
+		park(ParkingManager.Instance.parkingSpotArray[0]);
+		park(ParkingManager.Instance.parkingSpotArray[1]);
+		run(0.8f);
+		Assert.True(shown("CompletePanel"));
 	}
 
 	[Fact]
