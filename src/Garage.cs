@@ -46,7 +46,8 @@ public class Garage : MonoBehaviour {
 	}
 
 	public void clickLeft(){
-		if(!isLock){
+		// The first car is the left end; there is no slot before it.
+		if(!isLock && cIndex>0){
 			isLock=true;
 			
 			cIndex--;

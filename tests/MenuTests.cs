@@ -92,6 +92,8 @@ public class MenuTests : GameTest {
 		run(0.6f);
 		garage.clickLeft();
 		run(0.6f);
+		garage.clickLeft();
+		run(0.6f);
 		Assert.Equal(0f, garage.mCamera.position.x, 3);
 		Assert.Equal("Garage_Select_Button_On", sprite("Select"));
 
