@@ -94,12 +94,13 @@ public class DataManager : CustomSingleton<DataManager> {
 
     public void setNextLevel()
     {
-        if (currentPack < 0 && currentLevel == 9)
+        // The last level of a pack leads to the first of the next one, where there is one.
+        if (currentPack < PersistentObjectData.maxPacks - 1 && currentLevel == 9)
         {
             currentPack++;
             currentLevel = 0;
         }
-        if (currentLevel < 9)
+        else if (currentLevel < 9)
         {
             currentLevel++;
         }
@@ -128,7 +129,7 @@ public class DataManager : CustomSingleton<DataManager> {
 
     public void setLastLevel()
     {
-        for (int i = 0; i >= 0; i--)
+        for (int i = PersistentObjectData.maxPacks - 1; i >= 0; i--)
         {
             if (isPackActive(i))
             {
