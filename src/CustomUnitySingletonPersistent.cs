@@ -23,13 +23,13 @@ public class CustomUnitySingletonPersistent<T> : MonoBehaviour where T : Compone
 	}
 	
 	/// <summary>
-	/// Keeps the first instance; later duplicates destroy their whole GameObject, so CustomAwake
-	/// runs once per surviving instance.
+	/// Keeps the first instance, also when Instance found it before its Awake; later duplicates
+	/// destroy their whole GameObject, so CustomAwake runs once per surviving instance.
 	/// </summary>
 	public virtual void Awake() {
 		DontDestroyOnLoad(gameObject);
 		
-		if(_instance == null) {
+		if(_instance == null || _instance == this) {
 			_instance = this as T;
 			CustomAwake();
 		} else {
