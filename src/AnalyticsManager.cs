@@ -240,7 +240,11 @@ void Start () {
     //Use this to track which part of a screen or which screen that got the most attention and how the user navigates between them
     public static void changeScreen(string newScreenName)
     {
-        gua.sendAppScreenHit( newScreenName );
+        // Calls made before Start has set gua are dropped, as in sendEventHit.
+        if (gua != null)
+        {
+            gua.sendAppScreenHit( newScreenName );
+        }
     }
 
     //Use this to track events that can happen in-game or on screen
@@ -266,6 +270,6 @@ void Start () {
 
         // Shipping is always sent as 0.
         gua.sendTransactionHit(transactionId, "Game Purchase", revenue, 0.0f, taxValue, currency);
-        gua.sendItemHit(transactionId, itemName, revenue, itemQuantity, itemCode, itemCategory, currency);
+        gua.sendItemHit(transactionId, itemName, itemPrice, itemQuantity, itemCode, itemCategory, currency);
     }
 }
