@@ -79,7 +79,7 @@ public class AdManager : CustomUnitySingletonPersistent<AdManager>
         }
 
         /*set global settings for all ads*/
-        GUM.SetGender(GoogleGenger.Male);
+        GUM.SetGender(GoogleGender.Male);
 
         GUM.LoadInterstitialAd();//load fullscreen interstirtial ad on start of the game
 

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum GoogleGenger { Unknown, Male, Female }
+public enum GoogleGender { Unknown, Male, Female }
 
 public class AdEventDispatcher
 {
@@ -45,7 +45,7 @@ public static class GoogleMobileAd
 		iosUnitId = iosId;
 	}
 
-	public static void SetGender(GoogleGenger gender) { }
+	public static void SetGender(GoogleGender gender) { }
 
 	public static void LoadInterstitialAd() { loading = true; }
 
