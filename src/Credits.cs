@@ -46,11 +46,11 @@ public class Credits : MonoBehaviour {
 				if(string.IsNullOrEmpty(gameUrl.GooglePlay))
 					gameUrl.gameObject.SetActive(false);
 				break;
-			case Unibill.Impl.BillingPlatform.iOS_AppStore:
+			case Unibill.Impl.BillingPlatform.AppleAppStore:
 				if(string.IsNullOrEmpty(gameUrl.AppleAppStore))
 					gameUrl.gameObject.SetActive(false);
 				break;
-			case Unibill.Impl.BillingPlatform.AmazonAppStore:
+			case Unibill.Impl.BillingPlatform.AmazonAppstore:
 				if(string.IsNullOrEmpty(gameUrl.AmazonAppstore))
 					gameUrl.gameObject.SetActive(false);
 				break;
@@ -81,10 +81,10 @@ public class Credits : MonoBehaviour {
 		case Unibill.Impl.BillingPlatform.GooglePlay:
 			url=gameUrls[index].GooglePlay;
 			break;
-		case Unibill.Impl.BillingPlatform.iOS_AppStore:
+		case Unibill.Impl.BillingPlatform.AppleAppStore:
 			url=gameUrls[index].AppleAppStore;
 			break;
-		case Unibill.Impl.BillingPlatform.AmazonAppStore:
+		case Unibill.Impl.BillingPlatform.AmazonAppstore:
 			url=gameUrls[index].AmazonAppstore;
 			break;
 		}

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace Unibill.Impl
 {
-	public enum BillingPlatform { GooglePlay, AmazonAppStore, iOS_AppStore }
+	public enum BillingPlatform { GooglePlay, AmazonAppstore, AppleAppStore }
 }
 
 public enum UnibillState { SUCCESS, SUCCESS_WITH_ERRORS, CRITICAL_ERROR }

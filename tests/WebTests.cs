@@ -79,13 +79,13 @@ public class WebTests : GameTest {
 
 	[Fact]
 	public void creditsShowAndOpenTheLinksOfTheBillingPlatform() {
-		bootInto("Credits", () => Unibiller.BillingPlatform = BillingPlatform.AmazonAppStore);
+		bootInto("Credits", () => Unibiller.BillingPlatform = BillingPlatform.AmazonAppstore);
 		Credits credits = Scenes.get<Credits>("Credits");
 		Assert.True(Scenes.get("Game1").activeSelf);
 		Assert.False(Scenes.get("Game2").activeSelf);
 		credits.game1Click();
 		Assert.Equal(credits.gameUrls[0].AmazonAppstore, Application.lastURL);
-		Unibiller.BillingPlatform = BillingPlatform.iOS_AppStore;
+		Unibiller.BillingPlatform = BillingPlatform.AppleAppStore;
 		credits.game2Click();
 		Assert.Equal(credits.gameUrls[1].AppleAppStore, Application.lastURL);
 		Unibiller.BillingPlatform = (BillingPlatform)7;
