@@ -14,7 +14,7 @@ public class CarCollider : MonoBehaviour {
 	    if(!(collision.contacts[0].thisCollider is WheelCollider)) {
 	        // Relative speed above 2 counts as a collision and plays the hard sound. Slower hits
 	        // only play the soft sound at colVelMag * 15, capped at 1; 0.04 gives 0.6.
-	        if(colVelMag > 2.0f) {
+	        if(colVelMag > MIN_VELOCITY_VALUE) {
                 CustomUnitySingleton<ParkingManager>.Instance.carCollision();
 
                 // CRASH HARD SOUND

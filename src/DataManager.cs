@@ -150,9 +150,9 @@ public class DataManager : CustomSingleton<DataManager> {
     public void onPurchase()
     {
         // Only the first change away from "Free" sends the event.
-        if (persistentObject.analyticsUserType == "Free")
+        if (persistentObject.analyticsUserType == PersistentObjectData.USER_FREE)
         {
-            persistentObject.analyticsUserType = "Paid";
+            persistentObject.analyticsUserType = PersistentObjectData.USER_PAID;
             AnalyticsManager.sendEventHit("UserType", "UserPaid", null, -1);
         }
         saveProgress();
