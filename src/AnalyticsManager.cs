@@ -83,8 +83,7 @@ void Start () {
 		if ((clientId.Length < 8) || !(PlayerPrefs.HasKey("GoogleUniversalAnalytics_clientID"))) {
 
 			// Make a mixed random clientId
-			string theClientId = (Random.Range(0, int.MaxValue).ToString("x8") + SystemInfo.deviceUniqueIdentifier);
-			char[] aChars = theClientId.ToCharArray();
+			char[] aChars = (Random.Range(0, int.MaxValue).ToString("x8") + SystemInfo.deviceUniqueIdentifier).ToCharArray();
 			// Each of the first 8 characters swaps with a random position in the whole string, so
 			// only the order changes. The integer Random.Range excludes its maximum, which keeps
 			// swapIdx in bounds.
@@ -227,8 +226,7 @@ void Start () {
 			sceneName = Application.loadedLevelName;
 			
 			//register new level loaded
-			GoogleUniversalAnalytics ins = GoogleUniversalAnalytics.Instance;
-			ins.sendAppScreenHit(newLevelAnalyticsEventPrefix + sceneName);
+			GoogleUniversalAnalytics.Instance.sendAppScreenHit(newLevelAnalyticsEventPrefix + sceneName);
 			
 		}
 	}

@@ -75,13 +75,12 @@ public class CustomSpriteAnimation : MonoBehaviour
 		if (mActive && mSpriteNames.Count > 1)
 		{
 			mDelta += RealTime.deltaTime;
-			float rate = delay;
 			
-			if (rate <= mDelta)
+			if (delay <= mDelta)
 			{
 				// Carrying the leftover keeps timing steady; e.g. delay 0.1 and delta 0.13 leaves
 				// 0.03. A zero or negative delay advances one frame per update.
-				mDelta = (rate > 0f) ? mDelta - rate : 0f;
+				mDelta = (delay > 0f) ? mDelta - delay : 0f;
 				
 				// On wrap, a non-looping animation stops on its last shown frame and onComplete is
 				// still sent each time the end is reached.

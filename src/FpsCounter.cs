@@ -28,8 +28,7 @@ public class FpsCounter : MonoBehaviour
         if (timeleft <= 0.0)
         {
             float fps = accum / frames;
-            string format = System.String.Format("{0:F2} FPS", fps);
-            GetComponent<UILabel>().text = format;
+            GetComponent<UILabel>().text = System.String.Format("{0:F2} FPS", fps);
  
             if (fps < 10)
                 GetComponent<UILabel>().color = Color.red;
