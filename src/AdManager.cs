@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using GUM = GoogleMobileAd;
 
 /// <summary>
 /// Interstitials show only while the saved allowAds is true. A show requested before an ad has
@@ -30,7 +29,7 @@ public class AdManager : CustomUnitySingletonPersistent<AdManager>
 
         if (DealyedInterstisialsAd)
         {
-            GUM.ShowInterstitialAd();
+            GoogleMobileAd.ShowInterstitialAd();
         }
 
         // Cleared after every load, so a delayed request is honored at most once.
@@ -49,7 +48,7 @@ public class AdManager : CustomUnitySingletonPersistent<AdManager>
     void OnInterstisialsClose()
     {
         IsInterstisialsAdReady = false;
-        GUM.LoadInterstitialAd();
+        GoogleMobileAd.LoadInterstitialAd();
     }
 
     #endregion
@@ -58,7 +57,7 @@ public class AdManager : CustomUnitySingletonPersistent<AdManager>
 
     void Start()
     {
-        if (GUM.IsInited)
+        if (GoogleMobileAd.IsInited)
         {
             string currentUnityAdId = AndroidInterstitialUnityId;
 
@@ -68,24 +67,24 @@ public class AdManager : CustomUnitySingletonPersistent<AdManager>
             }
 
             // Unit IDs are reset only when the active one differs from this platform's.
-            if (!GUM.InterstisialUnitId.Equals(currentUnityAdId))
+            if (!GoogleMobileAd.InterstisialUnitId.Equals(currentUnityAdId))
             {
-               GUM.SetInterstisialsUnitID(AndroidInterstitialUnityId, IOSInterstitialUnityId);
+               GoogleMobileAd.SetInterstisialsUnitID(AndroidInterstitialUnityId, IOSInterstitialUnityId);
             } 
         }
         else
         {
-            GUM.Init(AndroidInterstitialUnityId, IOSInterstitialUnityId);
+            GoogleMobileAd.Init(AndroidInterstitialUnityId, IOSInterstitialUnityId);
         }
 
         /*set global settings for all ads*/
-        GUM.SetGender(GoogleGender.Male);
+        GoogleMobileAd.SetGender(GoogleGender.Male);
 
-        GUM.LoadInterstitialAd();//load fullscreen interstirtial ad on start of the game
+        GoogleMobileAd.LoadInterstitialAd();//load fullscreen interstirtial ad on start of the game
 
-        GUM.controller.addEventListener("on_interstitial_ad_loaded", OnInterstisialsLoaded);
-        GUM.controller.addEventListener("on_interstitial_ad_opened", OnInterstisialsOpen);
-        GUM.controller.addEventListener("on_interstitial_ad_closed", OnInterstisialsClose);
+        GoogleMobileAd.controller.addEventListener("on_interstitial_ad_loaded", OnInterstisialsLoaded);
+        GoogleMobileAd.controller.addEventListener("on_interstitial_ad_opened", OnInterstisialsOpen);
+        GoogleMobileAd.controller.addEventListener("on_interstitial_ad_closed", OnInterstisialsClose);
     }
 
     
@@ -100,7 +99,7 @@ public class AdManager : CustomUnitySingletonPersistent<AdManager>
         {
             if (IsInterstisialsAdReady)
             {
-                GUM.ShowInterstitialAd();
+                GoogleMobileAd.ShowInterstitialAd();
             }
             else
             {
